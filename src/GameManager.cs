@@ -157,6 +157,7 @@ public class GameManager : MonoBehaviour {
 
 			controlPanel.StartHelicopter = true;
 			helicopterView.SetActive (true);
+			StartCoroutine (showTent ());
 
 			loadScene = false;
 			scene = 3; // load level 2 view
@@ -374,7 +375,7 @@ public class GameManager : MonoBehaviour {
 			narrationText.text = "You: But what, General?";
 			yield return new WaitForSeconds (currentClip.length + 1);
 
-			yield return StartCoroutine (fade.InteruptAndFadeOut ());
+			yield return StartCoroutine (fade.InteruptAndFadeIn ());
 			narrationText.transform.FindChild("NarrationTextBackground").gameObject.SetActive(false);
 			GeneralView.SetActive (false);
 			break;

@@ -20,6 +20,8 @@ public class GunController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-
+		// Only the weapon in hand is active, so only it fires.
+		if (GvrViewer.Instance.Triggered)
+			Fire ();
 	}
 }

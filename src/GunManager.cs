@@ -20,6 +20,11 @@ public class GunManager : MonoBehaviour {
 		gameManager.loadingText.text = string.Empty;
 		gameManager.loadingText.transform.FindChild ("InstructionsTextBackground").gameObject.SetActive (false);
 		this.gameObject.SetActive (false);
+		// The weapons are all collected once no pickup beside this one is still active.
+		foreach (Transform pickup in transform.parent)
+			if (pickup.gameObject.activeSelf)
+				return;
+		gameManager.StartCoroutine (gameManager.loadLevel1 ());
 	}
 
 	/// <summary>
