@@ -45,13 +45,14 @@ public class GameManager : MonoBehaviour {
 	void Awake () {
 		GvrViewer.Instance.VRModeEnabled = GameObject.Find("GvrViewer").GetComponent<MenuSelection>().vrMode;
 		// First instance becomes the static copy. A later instance copies loadLevel3 from the
-		// object named "GameManager" and then destroys that object, so the flag survives scene
-		// reloads.
+		// object named "GameManager", destroys that object and becomes the static copy in its
+		// place, so the flag survives scene reloads.
 		if (gameManager == null) {
 			gameManager = this;
 		} else {
 			loadLevel3 = GameObject.Find ("GameManager").GetComponent<GameManager> ().loadLevel3;
 			DestroyImmediate (GameObject.Find ("GameManager"));
+			gameManager = this;
 		}
 
 		// Persisting lets OnLevelWasLoaded and the scene index outlive the menu and level scenes.
