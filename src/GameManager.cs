@@ -346,8 +346,8 @@ public class GameManager : MonoBehaviour {
 	/// Shows the general view.
 	/// </summary>
 	/// <returns>void</returns>
-	/// <param name="scene">Scene.</param>
-	IEnumerator showGeneralView(int scene) {
+	/// <param name="scenario">Which of the view's scenarios plays.</param>
+	IEnumerator showGeneralView(int scenario) {
 		GvrViewer.Instance.Recenter ();
 		GeneralView.SetActive (true);
 		// fade is reassigned per view; each later call fades the view that is active at that
@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour {
 		Text narrationText = GeneralView.transform.Find ("Head/NarrationUI/NarrationText").gameObject.GetComponent<Text>();
 		narrationText.transform.FindChild("NarrationTextBackground").gameObject.SetActive(true);
 
-		switch (scene) {
+		switch (scenario) {
 		case 0: // Anna is a professor at Institute of Biosciences
 			// Start Narration and wait for completion
 			narrationAudio.clip = currentClip = narrationList.voices [index++];
@@ -466,15 +466,15 @@ public class GameManager : MonoBehaviour {
 	/// Shows the outside lab with 3 scenarios
 	/// </summary>
 	/// <returns>void</returns>
-	/// <param name="scene">Scene.</param>
-	IEnumerator showOutsideLab(int scene) {
+	/// <param name="scenario">Which of the 3 scenarios plays.</param>
+	IEnumerator showOutsideLab(int scenario) {
 		GvrViewer.Instance.Recenter ();
 
 		LabOutsideView.SetActive (true);
 		fade = LabOutsideView.GetComponent<UIFader> ();
 		Text narrationText = LabOutsideView.transform.Find ("Head/NarrationUI/NarrationText").gameObject.GetComponent<Text> ();
 
-		switch (scene) {
+		switch (scenario) {
 
 		case 0: // Description of Z-virus
 			yield return StartCoroutine (fade.InteruptAndFadeOut ());
