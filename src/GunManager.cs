@@ -16,10 +16,8 @@ public class GunManager : MonoBehaviour {
 	/// </summary>
 	public void onSelect() {
 		// Clears the pickup prompt set in onMouseEnter, then hides the weapon to mark it
-		// collected. A hidden weapon gets no onMouseExit, so the alpha is restored here.
-		gameManager.loadingText.gameObject.GetComponent<CanvasGroup>().alpha = 1f;
-		gameManager.loadingText.text = string.Empty;
-		gameManager.loadingText.transform.FindChild ("InstructionsTextBackground").gameObject.SetActive (false);
+		// collected. A hidden weapon gets no onMouseExit, so it is called here.
+		onMouseExit ();
 		this.gameObject.SetActive (false);
 		// The weapons are all collected once no pickup beside this one is still active.
 		foreach (Transform pickup in transform.parent)
@@ -32,7 +30,7 @@ public class GunManager : MonoBehaviour {
 	/// Event on when mouse enters over the weapon
 	/// </summary>
 	public void onMouseEnter() {
-		// Half alpha on the CanvasGroup while hovering; onMouseExit and onSelect restore it to 1.
+		// Half alpha on the CanvasGroup while hovering; onMouseExit restores it to 1.
 		gameManager.loadingText.gameObject.GetComponent<CanvasGroup>().alpha = 0.5f;
 		if(GvrViewer.Instance.VRModeEnabled)
 			gameManager.loadingText.text = "Pull the trigger to pick up";
